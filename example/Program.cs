@@ -38,6 +38,17 @@ namespace LANNOLIX.Letterboxing.Example
             follower.SetCurrentCorners(centerCornersAfter);
             Console.WriteLine("RectTransformDependent, Center: from (540.00, 1170.00, 0.00) in " + scene.centerCornersBefore[0] + " to " + scene.centerCornersBefore[2]
                 + ", to " + follower.transform.position + " in " + centerCornersAfter[0] + " to " + centerCornersAfter[2]);
+
+            SwallowNativeAPI.NativeAPI api = SwallowNativeAPI.Instance.api;
+            api.SaveKey("player", "Ada");
+            api.SaveKey("level", "3");
+            api.SaveKey("level", "4");
+            Console.WriteLine("LoadKey(player): " + api.LoadKey("player") + ", LoadKey(level): " + api.LoadKey("level"));
+            Console.WriteLine("HasKey(never saved): " + api.HasKey("never saved"));
+            api.DeleteKey("player");
+            Console.WriteLine("HasKey(player) after DeleteKey: " + api.HasKey("player"));
+            api.GetCarrierName(out string carrierName);
+            Console.WriteLine("Carrier name: " + carrierName);
         }
     }
 }

@@ -496,8 +496,11 @@ namespace LANNOLIX.Letterboxing {
 
 			DontDestroyOnLoad(this.gameObject);
 
-			// Awake always assigns the desktop implementation.
+#if UNITY_ANDROID
+			this.api = new AndroidAPI(this);
+#else
 			this.api = new DesktopAPI(this);
+#endif
 		}
 
 	}
