@@ -22,7 +22,9 @@ namespace LANNOLIX.Letterboxing.Example
                 RectTransform rectTransform = panel.GetComponent<RectTransform>();
                 Console.WriteLine(panel.gameObject.name + " panel: offsetMin " + rectTransform.offsetMin + ", offsetMax " + rectTransform.offsetMax);
             }
-            Console.WriteLine("PanelLetterboxDependent, TopLeft of the Top panel: " + scene.dependent.transform.position);
+            Vector3[] topCorners = new Vector3[4];
+            scene.top.GetComponent<RectTransform>().GetWorldCorners(topCorners);
+            Console.WriteLine("PanelLetterboxDependent, TopLeft of the Top panel: " + scene.dependent.transform.position + " in " + topCorners[0] + " to " + topCorners[2]);
             Console.WriteLine("RectTransformScaleMatcher localScale: " + scene.matcher.transform.localScale);
             Console.WriteLine("CameraEdgeDependent TopLeft, 108 x 234 pixels: " + scene.cornerInPixels.transform.position);
             Console.WriteLine("CameraEdgeDependent Right, 0.25 of the width: " + scene.edgeInRatio.transform.position);

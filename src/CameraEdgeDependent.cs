@@ -38,7 +38,7 @@ namespace LANNOLIX.Letterboxing
 
         /// <summary>
         /// Passing a camera replaces the stored one for this and later calls. With no camera an
-        /// error is logged, but the switch below still dereferences renderingCamera.
+        /// error is logged and the object stays where it is.
         /// </summary>
         public void RepositionRelativeToCamera(Camera camera = null)
         {
@@ -49,6 +49,7 @@ namespace LANNOLIX.Letterboxing
             if (renderingCamera == null)
             {
                 Debug.LogError("There is no Camera available to reposition this object relative to.");
+                return;
             }
             // Screen-space point handed to the ray cast; z 0 puts it on the near end of the ray,
             // and the plane depth comes from the transform instead.

@@ -47,8 +47,6 @@ namespace LANNOLIX.Letterboxing
             }
             if (controllingRectTransform != null)
             {
-                // The controlling rect supplies the base corners, but current corners are still
-                // copied from the panel argument.
                 controllingRectTransform.GetWorldCorners(_baseCorners);
             }
             for (int i = 0; i < corners.Length; i ++)
@@ -70,9 +68,7 @@ namespace LANNOLIX.Letterboxing
             {
                 Debug.LogError("PanelLetterboxDependent.SetBaseCorners() requires input with exactly 4 values");
             }
-            // The argument overrides the corners just read from the controlling rect whenever both
-            // are present.
-            if (corners != null)
+            if (controllingRectTransform == null && corners != null)
             {
                 for (int i = 0; i < corners.Length; i ++)
                 {
@@ -121,9 +117,7 @@ namespace LANNOLIX.Letterboxing
                     baseV = _baseCorners[3].x - _baseCorners[0].x;
                     val = _currentCorners[3].x - _currentCorners[0].x;
                     xRatio = (_baseWorldPosition.x - _baseCorners[0].x) / baseV;
-                    // Unlike BottomLeft, the offset is added past the right edge, corner 3, not
-                    // from corner 0.
-                    x = _currentCorners[3].x + val * xRatio;
+                    x = _currentCorners[0].x + val * xRatio;
 
                     minVal = _baseCorners[1].y - _baseCorners[0].y;
                     minValCur = _currentCorners[1].y - _currentCorners[0].y;
@@ -134,33 +128,29 @@ namespace LANNOLIX.Letterboxing
                     baseV = _baseCorners[1].x - _baseCorners[2].x;
                     val = _currentCorners[1].x - _currentCorners[2].x;
                     xRatio = (_baseWorldPosition.x - _baseCorners[2].x) / baseV;
-                    x = _currentCorners[1].x + val * xRatio;
+                    x = _currentCorners[2].x + val * xRatio;
 
                     minVal = _baseCorners[1].y - _baseCorners[0].y;
                     minValCur = _currentCorners[1].y - _currentCorners[0].y;
                     yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / minVal;
-                    y = _currentCorners[1].y + minValCur * yRatio;
-                    // The computed y is negated for Top, TopLeft and TopRight.
-                    y *= -1;
+                    y = _currentCorners[0].y + minValCur * yRatio;
                     break;
                 case Region.TopRight:
                     baseV = _baseCorners[3].x - _baseCorners[0].x;
                     val = _currentCorners[3].x - _currentCorners[0].x;
                     xRatio = (_baseWorldPosition.x - _baseCorners[0].x) / baseV;
-                    x = _currentCorners[3].x + val * xRatio;
+                    x = _currentCorners[0].x + val * xRatio;
 
                     minVal = _baseCorners[1].y - _baseCorners[0].y;
                     minValCur = _currentCorners[1].y - _currentCorners[0].y;
                     yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / minVal;
-                    y = _currentCorners[1].y + minValCur * yRatio;
-                    y *= -1;
+                    y = _currentCorners[0].y + minValCur * yRatio;
                 break;
                 case Region.Top:
                     minVal = _baseCorners[1].y - _baseCorners[0].y;
                     minValCur = _currentCorners[1].y - _currentCorners[0].y;
                     yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / minVal;
-                    y = _currentCorners[1].y - minValCur * yRatio;
-                    y *= -1;
+                    y = _currentCorners[0].y + minValCur * yRatio;
                 break;
                 case Region.Bottom:
                     minVal = _baseCorners[1].y - _baseCorners[0].y;
@@ -178,7 +168,7 @@ namespace LANNOLIX.Letterboxing
                     baseV = _baseCorners[3].x - _baseCorners[0].x;
                     val = _currentCorners[3].x - _currentCorners[0].x;
                     xRatio = (_baseWorldPosition.x - _baseCorners[0].x) / baseV;
-                    x = _currentCorners[3].x + val * xRatio;
+                    x = _currentCorners[0].x + val * xRatio;
                 break;
             }
             this.gameObject.transform.position = new Vector3(x,y,z);

@@ -118,8 +118,12 @@ Debug.Log(y);
                     baseV = _baseCorners[1].x - _baseCorners[2].x;
                     val = _currentCorners[1].x - _currentCorners[2].x;
                     xRatio = (_baseWorldPosition.x - _baseCorners[2].x) / baseV;
-                    x = _currentCorners[1].x + val * xRatio;
-                // TopLeft changes x only; y keeps its base value.
+                    x = _currentCorners[2].x + val * xRatio;
+
+                    minVal = _baseCorners[1].y - _baseCorners[0].y;
+                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
+                    yRatio = (_baseWorldPosition.y - _baseCorners[1].y) / minVal;
+                    y = _currentCorners[1].y + minValCur * yRatio;
                 break;
                 case Region.TopRight:
                     baseV = _baseCorners[2].x - _baseCorners[1].x;
@@ -127,14 +131,14 @@ Debug.Log(y);
                     xRatio = (_baseWorldPosition.x - _baseCorners[1].x) / baseV;
                     x = _currentCorners[1].x + val * xRatio;
 
-                    minVal = _baseCorners[2].y - _baseCorners[1].y;
-                    minValCur = _currentCorners[2].y - _currentCorners[1].y;
+                    minVal = _baseCorners[1].y - _baseCorners[0].y;
+                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
                     yRatio = (_baseWorldPosition.y - _baseCorners[1].y) / minVal;
                     y = _currentCorners[1].y + minValCur * yRatio;
                 break;
                 case Region.Top:
-                    minVal = _baseCorners[2].y - _baseCorners[1].y;
-                    minValCur = _currentCorners[2].y - _currentCorners[1].y;
+                    minVal = _baseCorners[1].y - _baseCorners[0].y;
+                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
                     yRatio = (_baseWorldPosition.y - _baseCorners[1].y) / minVal;
                     y = _currentCorners[1].y + minValCur * yRatio;
                 break;
@@ -162,10 +166,8 @@ Debug.Log(y);
                     xRatio = (_baseWorldPosition.x - _baseCorners[0].x) / baseV;
                     x = _currentCorners[0].x + val * xRatio;
 
-                    // Corners 0 and 3 share y in GetWorldCorners order, so minVal here is zero and
-                    // yRatio becomes infinite or NaN.
-                    minVal = _baseCorners[3].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[3].y - _currentCorners[0].y;
+                    minVal = _baseCorners[1].y - _baseCorners[0].y;
+                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
                     yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / minVal;
                     y = _currentCorners[0].y + minValCur * yRatio;
                 break;
