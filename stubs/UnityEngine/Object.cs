@@ -51,11 +51,6 @@ namespace UnityEngine
                 gameObject.transform.parent = null;
                 gameObject.Destroy();
             }
-            else if (obj is Component component)
-            {
-                component.destroyed = true;
-                component.gameObject.components.Remove(component);
-            }
         }
 
         /// <summary>
