@@ -36,9 +36,10 @@ namespace LANNOLIX.Letterboxing.Example
             RectTransformDependent follower = new GameObject("Center Follower").AddComponent<RectTransformDependent>();
             follower.region = RectTransformDependent.Region.Center;
             follower.transform.position = new Vector3(540f, 1170f, 0f);
+            Vector3 followerStart = follower.transform.position;
             follower.SetBaseCorners(scene.centerCornersBefore);
             follower.SetCurrentCorners(centerCornersAfter);
-            Console.WriteLine("RectTransformDependent, Center: from (540.00, 1170.00, 0.00) in " + scene.centerCornersBefore[0] + " to " + scene.centerCornersBefore[2]
+            Console.WriteLine("RectTransformDependent, Center: from " + followerStart + " in " + scene.centerCornersBefore[0] + " to " + scene.centerCornersBefore[2]
                 + ", to " + follower.transform.position + " in " + centerCornersAfter[0] + " to " + centerCornersAfter[2]);
 
             SwallowNativeAPI.NativeAPI api = SwallowNativeAPI.Instance.api;
