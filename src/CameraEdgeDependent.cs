@@ -66,15 +66,15 @@ namespace LANNOLIX.Letterboxing
                     if (measurement == Measurement.InPixels)
                     {
                         newPosition.x = distanceRelativeToEdge.x;
-                        // Bottom regions measure y down from Screen.height, so on a 1920-high
-                        // screen a 100 pixel distance gives a screen y of 1820.
-                        newPosition.y = Screen.height - distanceRelativeToEdge.y;
+                        // Screen y starts at the bottom edge, so bottom regions take the distance
+                        // as it is and top regions measure it down from Screen.height.
+                        newPosition.y = distanceRelativeToEdge.y;
                     }
                     else if (measurement == Measurement.InRatio)
                     {
                         // Ratio example: 0.1 on a 1080-wide screen gives a screen x of 108.
                         newPosition.x = distanceRelativeToEdge.x*Screen.width;
-                        newPosition.y = Screen.height - distanceRelativeToEdge.y*Screen.height;
+                        newPosition.y = distanceRelativeToEdge.y*Screen.height;
                     }
                     newPoint = renderingCamera.GetWorldPositionOnPlane(newPosition, this.transform.position.z);
                     break;
@@ -82,6 +82,32 @@ namespace LANNOLIX.Letterboxing
                     if (measurement == Measurement.InPixels)
                     {
                         newPosition.x = Screen.width - distanceRelativeToEdge.x;
+                        newPosition.y = distanceRelativeToEdge.y;
+                    }
+                    else if (measurement == Measurement.InRatio)
+                    {
+                        newPosition.x = Screen.width - distanceRelativeToEdge.x*Screen.width;
+                        newPosition.y = distanceRelativeToEdge.y*Screen.height;
+                    }
+                    newPoint = renderingCamera.GetWorldPositionOnPlane(newPosition, this.transform.position.z);
+                    break;
+                case Region.TopLeft:
+                    if (measurement == Measurement.InPixels)
+                    {
+                        newPosition.x = distanceRelativeToEdge.x;
+                        newPosition.y = Screen.height - distanceRelativeToEdge.y;
+                    }
+                    else if (measurement == Measurement.InRatio)
+                    {
+                        newPosition.x = distanceRelativeToEdge.x*Screen.width;
+                        newPosition.y = Screen.height - distanceRelativeToEdge.y*Screen.height;
+                    }
+                    newPoint = renderingCamera.GetWorldPositionOnPlane(newPosition, this.transform.position.z);
+                    break;
+                case Region.TopRight:
+                    if (measurement == Measurement.InPixels)
+                    {
+                        newPosition.x = Screen.width - distanceRelativeToEdge.x;
                         newPosition.y = Screen.height - distanceRelativeToEdge.y;
                     }
                     else if (measurement == Measurement.InRatio)
@@ -91,40 +117,14 @@ namespace LANNOLIX.Letterboxing
                     }
                     newPoint = renderingCamera.GetWorldPositionOnPlane(newPosition, this.transform.position.z);
                     break;
-                case Region.TopLeft:
-                    if (measurement == Measurement.InPixels)
-                    {
-                        newPosition.x = distanceRelativeToEdge.x;
-                        newPosition.y = distanceRelativeToEdge.y;
-                    }
-                    else if (measurement == Measurement.InRatio)
-                    {
-                        newPosition.x = distanceRelativeToEdge.x*Screen.width;
-                        newPosition.y = distanceRelativeToEdge.y*Screen.height;
-                    }
-                    newPoint = renderingCamera.GetWorldPositionOnPlane(newPosition, this.transform.position.z);
-                    break;
-                case Region.TopRight:
-                    if (measurement == Measurement.InPixels)
-                    {
-                        newPosition.x = Screen.width - distanceRelativeToEdge.x;
-                        newPosition.y = distanceRelativeToEdge.y;
-                    }
-                    else if (measurement == Measurement.InRatio)
-                    {
-                        newPosition.x = Screen.width - distanceRelativeToEdge.x*Screen.width;
-                        newPosition.y = distanceRelativeToEdge.y*Screen.height;
-                    }
-                    newPoint = renderingCamera.GetWorldPositionOnPlane(newPosition, this.transform.position.z);
-                    break;
                 case Region.Top:
                     if (measurement == Measurement.InPixels)
                     {
-                        newPosition.y = distanceRelativeToEdge.y;
+                        newPosition.y = Screen.height - distanceRelativeToEdge.y;
                     }
                     else if (measurement == Measurement.InRatio)
                     {
-                        newPosition.y = distanceRelativeToEdge.y*Screen.height;
+                        newPosition.y = Screen.height - distanceRelativeToEdge.y*Screen.height;
                     }
                     newPoint = renderingCamera.GetWorldPositionOnPlane(newPosition, this.transform.position.z);
                     // Edge regions fix one axis only: the projected x is discarded and the current
@@ -134,11 +134,11 @@ namespace LANNOLIX.Letterboxing
                 case Region.Bottom:
                     if (measurement == Measurement.InPixels)
                     {
-                        newPosition.y = Screen.height - distanceRelativeToEdge.y;
+                        newPosition.y = distanceRelativeToEdge.y;
                     }
                     else if (measurement == Measurement.InRatio)
                     {
-                        newPosition.y = Screen.height - distanceRelativeToEdge.y*Screen.height;
+                        newPosition.y = distanceRelativeToEdge.y*Screen.height;
                     }
                     newPoint = renderingCamera.GetWorldPositionOnPlane(newPosition, this.transform.position.z);
                     newPoint.x = this.transform.position.x;

@@ -71,15 +71,14 @@ namespace LANNOLIX.Letterboxing {
 				float safeAspectRatio = (float)SafeAreaWidth / (float)SafeAreaHeight;
 
 
-				// Only height is trimmed, and the spare space is measured against the full screen
-				// height, not the safe height. Example: a 1080 wide safe area at 8:16 (0.5) wants
-				// 1080 / 0.5 = 2160 rows; on a 2340 high screen that leaves 180 spare, so top
-				// gains 90 and bottom loses 90. This compares floats exactly, so almost any
-				// mismatch trims.
+				// Only height is trimmed, and only a safe area taller than the ratio. Example: a
+				// 1080 wide safe area at 8:16 (0.5) wants 1080 / 0.5 = 2160 rows; a 2180 high safe
+				// area leaves 20 spare, so top gains 10 and bottom loses 10. This compares floats
+				// exactly, so almost any mismatch trims.
 				if (controller.doUseDesiredAspectRatio && (safeAspectRatio != desiredAspectRatio)) {
 					Debug.Log(safeAspectRatio + " vs " + desiredAspectRatio);
 					float VERTICAL_OFFSET = SafeAreaWidth / desiredAspectRatio;
-					float ExtraVerticalSpace = ScreenHeight - VERTICAL_OFFSET;
+					float ExtraVerticalSpace = Math.Max(0f, SafeAreaHeight - VERTICAL_OFFSET);
 					top += (int)(ExtraVerticalSpace / 2f);
 					bottom -= (int)(ExtraVerticalSpace / 2f);
 				}
@@ -251,10 +250,12 @@ namespace LANNOLIX.Letterboxing {
 
 				// The edges from the activity are scaled by the current screen size over
 				// ResolutionSettings.originalHeight/Width. Example: 1440 high now and 2880
-				// originally gives 0.5, so a top of 100 becomes 50. This must run before the
-				// aspect trim, which works in current screen pixels.
-				float _rsca_screenHeightMag = (float)Screen.height / (float)ResolutionSettings.originalHeight;
-				float _rsca_screenWidthMag = (float)Screen.width / (float)ResolutionSettings.originalWidth;
+				// originally gives 0.5, so a top of 100 becomes 50. Fallback edges come from
+				// Screen.safeArea, already in current pixels, and are not scaled. This must run
+				// before the aspect trim, which works in current screen pixels.
+				bool fromActivity = error == SwallowNativeAPI.RequestSafeScreenAreaResult.Success;
+				float _rsca_screenHeightMag = fromActivity ? (float)Screen.height / (float)ResolutionSettings.originalHeight : 1f;
+				float _rsca_screenWidthMag = fromActivity ? (float)Screen.width / (float)ResolutionSettings.originalWidth : 1f;
 
 				top = (int)(top * _rsca_screenHeightMag);
 				bottom = (int)(bottom * _rsca_screenHeightMag);
@@ -275,7 +276,7 @@ namespace LANNOLIX.Letterboxing {
 					if (Math.Abs(safeAspectRatio - desiredAspectRatio) > 0.01f) {
 						Debug.Log(safeAspectRatio + " vs " + desiredAspectRatio);
 						float VERTICAL_OFFSET = SafeAreaWidth / desiredAspectRatio;
-						float ExtraVerticalSpace = ScreenHeight - VERTICAL_OFFSET;
+						float ExtraVerticalSpace = Math.Max(0f, SafeAreaHeight - VERTICAL_OFFSET);
 						top += (int)(ExtraVerticalSpace / 2f);
 						bottom -= (int)(ExtraVerticalSpace / 2f);
 					}
@@ -399,15 +400,20 @@ namespace LANNOLIX.Letterboxing {
 					}
 
 					if (this.activity != null) {
-						AndroidJavaObject data = this.activity.Call<AndroidJavaObject>("requestSafeScreenArea");
+						AndroidJavaObject data = null;
+						try {
+							data = this.activity.Call<AndroidJavaObject>("requestSafeScreenArea");
+						}
+						catch (AndroidJavaException) {
+						}
 						if (data != null) {
 							top = data.Get<int>("top");
 							bottom = data.Get<int>("bottom");
 							left = data.Get<int>("left");
 							right = data.Get<int>("right");
 						} else {
-							// A null result from the activity is reported as the method being
-							// missing, and the Screen.safeArea defaults are kept.
+							// A missing method or a null result from the activity is reported as
+							// the method being missing, and the Screen.safeArea defaults are kept.
 							error = SwallowNativeAPI.RequestSafeScreenAreaResult.Fail_No_MethodInActivity;
 						}
 					} else {

@@ -37,14 +37,19 @@ namespace LANNOLIX.Letterboxing.Tests
         [Fact]
         public void DesktopTrimsTheSafeAreaToTheDesiredRatioOnly()
         {
-            // 1080 x 2180 is not 8:16, so 2160 rows are kept and the 180 spare rows of the screen split.
+            // 1080 x 2180 is not 8:16, so 2160 rows are kept and the 20 spare rows of the safe area split.
             Screen.safeArea = new Rect(0f, 60f, 1080f, 2180f);
             Request(out int top, out int bottom, out int left, out int right);
-            Assert.Equal((150, 2150, 0, 1080), (top, bottom, left, right));
+            Assert.Equal((70, 2230, 0, 1080), (top, bottom, left, right));
 
             Screen.safeArea = new Rect(0f, 90f, 1080f, 2160f);
             Request(out top, out bottom, out left, out right);
             Assert.Equal((90, 2250, 0, 1080), (top, bottom, left, right));
+
+            // 1080 x 1800 is wider than 8:16 and keeps its height.
+            Screen.safeArea = new Rect(0f, 270f, 1080f, 1800f);
+            Request(out top, out bottom, out left, out right);
+            Assert.Equal((270, 2070, 0, 1080), (top, bottom, left, right));
         }
 
         [Fact]
@@ -87,10 +92,15 @@ namespace LANNOLIX.Letterboxing.Tests
             Request(out int top, out int bottom, out int left, out int right);
             Assert.Equal((100, 2280, 0, 1080), (top, bottom, left, right));
 
-            // 1080 x 2040 is not: 2160 rows are kept and the 180 spare rows of the screen split.
+            // 1080 x 2240 is not: 2160 rows are kept and the 80 spare rows of the safe area split.
+            StartActivity(100, 0);
+            Request(out top, out bottom, out left, out right);
+            Assert.Equal((140, 2300, 0, 1080), (top, bottom, left, right));
+
+            // 1080 x 2040 is wider than 8:16 and keeps its height.
             StartActivity(200, 100);
             Request(out top, out bottom, out left, out right);
-            Assert.Equal((290, 2150, 0, 1080), (top, bottom, left, right));
+            Assert.Equal((200, 2240, 0, 1080), (top, bottom, left, right));
         }
 
         [Fact]

@@ -18,9 +18,9 @@ namespace LANNOLIX.Letterboxing.Tests
         const int Top = 100;
         const int Bottom = 2280;
 #else
-        // Screen.safeArea read top-down and trimmed to 8:16: 90 rows more at the top, 90 fewer at the bottom.
-        const int Top = 150;
-        const int Bottom = 2150;
+        // Screen.safeArea read top-down and trimmed to 8:16: 10 rows more at the top, 10 fewer at the bottom.
+        const int Top = 70;
+        const int Bottom = 2230;
 #endif
 
         readonly Scene scene;
@@ -103,11 +103,14 @@ namespace LANNOLIX.Letterboxing.Tests
             // The camera is 10 units before the plane, with a vertical field of view of 60 degrees.
             float halfHeight = 10f * (float)Math.Tan(Math.PI / 6);
             float halfWidth = halfHeight * 1080f / 2340f;
-            // 108 x 234 pixels from the bottom-left is 0.8 of the way from the centre to that corner.
+            // 108 x 234 pixels from the top-left is 0.8 of the way from the centre to that corner.
             Vector3 corner = scene.cornerInPixels.transform.position;
             Assert.Equal(-0.8f * halfWidth, corner.x, 3);
-            Assert.Equal(-0.8f * halfHeight, corner.y, 3);
+            Assert.Equal(0.8f * halfHeight, corner.y, 3);
             Assert.Equal(0f, corner.z, 3);
+            scene.cornerInPixels.region = CameraEdgeDependent.Region.Bottom;
+            scene.cornerInPixels.RepositionRelativeToCamera();
+            Assert.Equal(-0.8f * halfHeight, scene.cornerInPixels.transform.position.y, 3);
             // A quarter of the width from the right edge; y is kept.
             Vector3 edge = scene.edgeInRatio.transform.position;
             Assert.Equal(0.5f * halfWidth, edge.x, 3);
