@@ -254,13 +254,13 @@ namespace LANNOLIX.Letterboxing {
 				// Screen.safeArea, already in current pixels, and are not scaled. This must run
 				// before the aspect trim, which works in current screen pixels.
 				bool fromActivity = error == SwallowNativeAPI.RequestSafeScreenAreaResult.Success;
-				float _rsca_screenHeightMag = fromActivity ? (float)Screen.height / (float)ResolutionSettings.originalHeight : 1f;
-				float _rsca_screenWidthMag = fromActivity ? (float)Screen.width / (float)ResolutionSettings.originalWidth : 1f;
+				float screenHeightMag = fromActivity ? (float)Screen.height / (float)ResolutionSettings.originalHeight : 1f;
+				float screenWidthMag = fromActivity ? (float)Screen.width / (float)ResolutionSettings.originalWidth : 1f;
 
-				top = (int)(top * _rsca_screenHeightMag);
-				bottom = (int)(bottom * _rsca_screenHeightMag);
-				left = (int)(left * _rsca_screenWidthMag);
-				right = (int)(right * _rsca_screenWidthMag);
+				top = (int)(top * screenHeightMag);
+				bottom = (int)(bottom * screenHeightMag);
+				left = (int)(left * screenWidthMag);
+				right = (int)(right * screenWidthMag);
 
 				if ((controller.doUseDesiredAspectRatio)) {
 					
