@@ -77,8 +77,8 @@ namespace LANNOLIX.Letterboxing {
 				// exactly, so almost any mismatch trims.
 				if (controller.doUseDesiredAspectRatio && (safeAspectRatio != desiredAspectRatio)) {
 					Debug.Log(safeAspectRatio + " vs " + desiredAspectRatio);
-					float VERTICAL_OFFSET = SafeAreaWidth / desiredAspectRatio;
-					float ExtraVerticalSpace = Math.Max(0f, SafeAreaHeight - VERTICAL_OFFSET);
+					float desiredHeight = SafeAreaWidth / desiredAspectRatio;
+					float ExtraVerticalSpace = Math.Max(0f, SafeAreaHeight - desiredHeight);
 					top += (int)(ExtraVerticalSpace / 2f);
 					bottom -= (int)(ExtraVerticalSpace / 2f);
 				}
@@ -275,8 +275,8 @@ namespace LANNOLIX.Letterboxing {
 					// a safe area that already matches the ratio.
 					if (Math.Abs(safeAspectRatio - desiredAspectRatio) > 0.01f) {
 						Debug.Log(safeAspectRatio + " vs " + desiredAspectRatio);
-						float VERTICAL_OFFSET = SafeAreaWidth / desiredAspectRatio;
-						float ExtraVerticalSpace = Math.Max(0f, SafeAreaHeight - VERTICAL_OFFSET);
+						float desiredHeight = SafeAreaWidth / desiredAspectRatio;
+						float ExtraVerticalSpace = Math.Max(0f, SafeAreaHeight - desiredHeight);
 						top += (int)(ExtraVerticalSpace / 2f);
 						bottom -= (int)(ExtraVerticalSpace / 2f);
 					}
