@@ -17,8 +17,7 @@ namespace LANNOLIX.Letterboxing
         {
             // Unity's bool conversion on an Object is false for unassigned or destroyed
             // references, so missing panels are skipped.
-            bool topExists = top;
-            if (topExists)
+            if (top)
             {
                 top.gameObject.SetActive(true);
             }
