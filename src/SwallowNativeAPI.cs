@@ -390,9 +390,9 @@ namespace LANNOLIX.Letterboxing {
 						// bottom = 1820.
 						if (controller.doOverrideEdges == true) {
 							top = controller.overrideTop;
-							bottom = (int)((Screen.height) - controller.overrideBottom);
+							bottom = Screen.height - controller.overrideBottom;
 							left = controller.overrideLeft;
-							right = (int)(Screen.width - controller.overrideRight);
+							right = Screen.width - controller.overrideRight;
 						}
 
 						error = SwallowNativeAPI.RequestSafeScreenAreaResult.Fail_In_Editor;
