@@ -85,8 +85,8 @@ namespace LANNOLIX.Letterboxing
             float z = _baseWorldPosition.z;
             float val = 0f;
             float baseV = 0f;
-            float minVal = 0f;
-            float minValCur = 0f;
+            float baseHeight = 0f;
+            float currentHeight = 0f;
             float xRatio = 0f;
             float yRatio = 0f;
             switch(region)
@@ -100,13 +100,13 @@ namespace LANNOLIX.Letterboxing
                     xRatio = (_baseWorldPosition.x - _baseCorners[0].x) / baseV;
                     x = _currentCorners[0].x + val * xRatio;
 
-                    minVal = _baseCorners[1].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
+                    baseHeight = _baseCorners[1].y - _baseCorners[0].y;
+                    currentHeight = _currentCorners[1].y - _currentCorners[0].y;
                     float yMod = _baseWorldPosition.y - _baseCorners[0].y;
-                    yRatio = yMod / minVal;
-                    y = _currentCorners[0].y + minValCur * yRatio;
-                    Debug.Log(minVal);
-                    Debug.Log(minValCur);
+                    yRatio = yMod / baseHeight;
+                    y = _currentCorners[0].y + currentHeight * yRatio;
+                    Debug.Log(baseHeight);
+                    Debug.Log(currentHeight);
                     Debug.Log(yMod);
                     Debug.Log(yRatio);
                     Debug.Log(_baseWorldPosition.y);
@@ -119,10 +119,10 @@ namespace LANNOLIX.Letterboxing
                     xRatio = (_baseWorldPosition.x - _baseCorners[0].x) / baseV;
                     x = _currentCorners[0].x + val * xRatio;
 
-                    minVal = _baseCorners[1].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
-                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / minVal;
-                    y = _currentCorners[0].y + minValCur * yRatio;
+                    baseHeight = _baseCorners[1].y - _baseCorners[0].y;
+                    currentHeight = _currentCorners[1].y - _currentCorners[0].y;
+                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / baseHeight;
+                    y = _currentCorners[0].y + currentHeight * yRatio;
                     break;
                 case Region.TopLeft:
                     baseV = _baseCorners[1].x - _baseCorners[2].x;
@@ -130,10 +130,10 @@ namespace LANNOLIX.Letterboxing
                     xRatio = (_baseWorldPosition.x - _baseCorners[2].x) / baseV;
                     x = _currentCorners[2].x + val * xRatio;
 
-                    minVal = _baseCorners[1].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
-                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / minVal;
-                    y = _currentCorners[0].y + minValCur * yRatio;
+                    baseHeight = _baseCorners[1].y - _baseCorners[0].y;
+                    currentHeight = _currentCorners[1].y - _currentCorners[0].y;
+                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / baseHeight;
+                    y = _currentCorners[0].y + currentHeight * yRatio;
                     break;
                 case Region.TopRight:
                     baseV = _baseCorners[3].x - _baseCorners[0].x;
@@ -141,22 +141,22 @@ namespace LANNOLIX.Letterboxing
                     xRatio = (_baseWorldPosition.x - _baseCorners[0].x) / baseV;
                     x = _currentCorners[0].x + val * xRatio;
 
-                    minVal = _baseCorners[1].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
-                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / minVal;
-                    y = _currentCorners[0].y + minValCur * yRatio;
+                    baseHeight = _baseCorners[1].y - _baseCorners[0].y;
+                    currentHeight = _currentCorners[1].y - _currentCorners[0].y;
+                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / baseHeight;
+                    y = _currentCorners[0].y + currentHeight * yRatio;
                 break;
                 case Region.Top:
-                    minVal = _baseCorners[1].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
-                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / minVal;
-                    y = _currentCorners[0].y + minValCur * yRatio;
+                    baseHeight = _baseCorners[1].y - _baseCorners[0].y;
+                    currentHeight = _currentCorners[1].y - _currentCorners[0].y;
+                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / baseHeight;
+                    y = _currentCorners[0].y + currentHeight * yRatio;
                 break;
                 case Region.Bottom:
-                    minVal = _baseCorners[1].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
-                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / minVal;
-                    y = _currentCorners[0].y + minValCur * yRatio;
+                    baseHeight = _baseCorners[1].y - _baseCorners[0].y;
+                    currentHeight = _currentCorners[1].y - _currentCorners[0].y;
+                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / baseHeight;
+                    y = _currentCorners[0].y + currentHeight * yRatio;
                 break;
                 case Region.Left:
                     baseV = _baseCorners[3].x - _baseCorners[0].x;

@@ -68,8 +68,8 @@ namespace LANNOLIX.Letterboxing
             float z = _baseWorldPosition.z;
             float val = 0f;
             float baseV = 0f;
-            float minVal = 0f;
-            float minValCur = 0f;
+            float baseHeight = 0f;
+            float currentHeight = 0f;
             float xRatio = 0f;
             float yRatio = 0f;
 Debug.Log("base corner 0 " + _baseCorners[0]);
@@ -89,13 +89,13 @@ Debug.Log("currnet corner 3 " + _currentCorners[3]);
                     xRatio = (_baseWorldPosition.x - _baseCorners[0].x) / baseV;
                     x = _currentCorners[0].x + val * xRatio;
 
-                    minVal = _baseCorners[1].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
+                    baseHeight = _baseCorners[1].y - _baseCorners[0].y;
+                    currentHeight = _currentCorners[1].y - _currentCorners[0].y;
                     float yMod = _baseWorldPosition.y - _baseCorners[0].y;
-                    yRatio = yMod / minVal;
-                    y = _currentCorners[0].y + minValCur * yRatio;
-Debug.Log(minVal);
-Debug.Log(minValCur);
+                    yRatio = yMod / baseHeight;
+                    y = _currentCorners[0].y + currentHeight * yRatio;
+Debug.Log(baseHeight);
+Debug.Log(currentHeight);
 Debug.Log(yMod);
 Debug.Log(yRatio);
 Debug.Log(_baseWorldPosition.y);
@@ -109,10 +109,10 @@ Debug.Log(y);
                     val = _currentCorners[2].x - _currentCorners[1].x;
                     xRatio = (_baseWorldPosition.x - _baseCorners[1].x) / baseV;
                     x = _currentCorners[1].x + val * xRatio;
-                    minVal = _baseCorners[1].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
-                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / minVal;
-                    y = _currentCorners[0].y + minValCur * yRatio;
+                    baseHeight = _baseCorners[1].y - _baseCorners[0].y;
+                    currentHeight = _currentCorners[1].y - _currentCorners[0].y;
+                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / baseHeight;
+                    y = _currentCorners[0].y + currentHeight * yRatio;
                 break;
                 case Region.TopLeft:
                     baseV = _baseCorners[1].x - _baseCorners[2].x;
@@ -120,10 +120,10 @@ Debug.Log(y);
                     xRatio = (_baseWorldPosition.x - _baseCorners[2].x) / baseV;
                     x = _currentCorners[2].x + val * xRatio;
 
-                    minVal = _baseCorners[1].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
-                    yRatio = (_baseWorldPosition.y - _baseCorners[1].y) / minVal;
-                    y = _currentCorners[1].y + minValCur * yRatio;
+                    baseHeight = _baseCorners[1].y - _baseCorners[0].y;
+                    currentHeight = _currentCorners[1].y - _currentCorners[0].y;
+                    yRatio = (_baseWorldPosition.y - _baseCorners[1].y) / baseHeight;
+                    y = _currentCorners[1].y + currentHeight * yRatio;
                 break;
                 case Region.TopRight:
                     baseV = _baseCorners[2].x - _baseCorners[1].x;
@@ -131,22 +131,22 @@ Debug.Log(y);
                     xRatio = (_baseWorldPosition.x - _baseCorners[1].x) / baseV;
                     x = _currentCorners[1].x + val * xRatio;
 
-                    minVal = _baseCorners[1].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
-                    yRatio = (_baseWorldPosition.y - _baseCorners[1].y) / minVal;
-                    y = _currentCorners[1].y + minValCur * yRatio;
+                    baseHeight = _baseCorners[1].y - _baseCorners[0].y;
+                    currentHeight = _currentCorners[1].y - _currentCorners[0].y;
+                    yRatio = (_baseWorldPosition.y - _baseCorners[1].y) / baseHeight;
+                    y = _currentCorners[1].y + currentHeight * yRatio;
                 break;
                 case Region.Top:
-                    minVal = _baseCorners[1].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
-                    yRatio = (_baseWorldPosition.y - _baseCorners[1].y) / minVal;
-                    y = _currentCorners[1].y + minValCur * yRatio;
+                    baseHeight = _baseCorners[1].y - _baseCorners[0].y;
+                    currentHeight = _currentCorners[1].y - _currentCorners[0].y;
+                    yRatio = (_baseWorldPosition.y - _baseCorners[1].y) / baseHeight;
+                    y = _currentCorners[1].y + currentHeight * yRatio;
                 break;
                 case Region.Bottom:
-                    minVal = _baseCorners[1].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
-                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / minVal;
-                    y = _currentCorners[0].y + minValCur * yRatio;
+                    baseHeight = _baseCorners[1].y - _baseCorners[0].y;
+                    currentHeight = _currentCorners[1].y - _currentCorners[0].y;
+                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / baseHeight;
+                    y = _currentCorners[0].y + currentHeight * yRatio;
                 break;
                 case Region.Left:
                     baseV = _baseCorners[3].x - _baseCorners[0].x;
@@ -166,10 +166,10 @@ Debug.Log(y);
                     xRatio = (_baseWorldPosition.x - _baseCorners[0].x) / baseV;
                     x = _currentCorners[0].x + val * xRatio;
 
-                    minVal = _baseCorners[1].y - _baseCorners[0].y;
-                    minValCur = _currentCorners[1].y - _currentCorners[0].y;
-                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / minVal;
-                    y = _currentCorners[0].y + minValCur * yRatio;
+                    baseHeight = _baseCorners[1].y - _baseCorners[0].y;
+                    currentHeight = _currentCorners[1].y - _currentCorners[0].y;
+                    yRatio = (_baseWorldPosition.y - _baseCorners[0].y) / baseHeight;
+                    y = _currentCorners[0].y + currentHeight * yRatio;
                 break;
             }
             this.gameObject.transform.position = new Vector3(x,y,z);
